@@ -1,0 +1,4 @@
+namespace TorvoDex {
+    public class Resource : global::_Microsoft.Android.Resource.Designer.ResourceConstant {
+    }
+}
