@@ -35,8 +35,10 @@ namespace TorvoDex
             Window?.AddFlags(WindowManagerFlags.KeepScreenOn);
             YonUygula(YonYukle());
 
-            // WebView DevTools (chrome://inspect)
+            // WebView DevTools (chrome://inspect), yalniz Debug derlemede
+#if DEBUG
             WebView.SetWebContentsDebuggingEnabled(true);
+#endif
 
             _web = new WebView(this);
             var s = _web.Settings;
