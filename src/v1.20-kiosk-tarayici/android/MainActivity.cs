@@ -228,7 +228,7 @@ namespace TorvoDex
         private TextView Etiket(string t)
         {
             var tv = new TextView(this) { Text = t };
-            tv.SetPadding(0, (int)(10 * Resources.DisplayMetrics.Density), 0, (int)(4));
+            tv.SetPadding(0, (int)(10 * Resources.DisplayMetrics.Density), 0, 4);
             tv.SetTextColor(Color.Gray);
             return tv;
         }
