@@ -13,7 +13,7 @@ namespace TorvoDex.Testler
         [InlineData("sl=0&ss=2&bd=0", 6000, "TORVODEX")]
         public void SlaytVeBasaDonmeSureleriSayfayiDegistirir(string ayarlar, int ms, string baslik)
         {
-            string sayfa = Path.GetFullPath("../../../../src/v1.20-kiosk-tarayici/android/Assets/kiosk/index.html");
+            string sayfa = Path.GetFullPath("../../../../src/TorvoDex/Assets/kiosk/index.html");
             using var tarayici = Process.Start(new ProcessStartInfo("chromium", "--headless --no-sandbox --disable-gpu --no-first-run --disable-background-networking --allow-file-access-from-files " +
                 $"--user-data-dir={Directory.CreateTempSubdirectory().FullName} --virtual-time-budget={ms} --dump-dom \"file://{sayfa}?{ayarlar}\"") { RedirectStandardOutput = true });
             Assert.Contains($"<h1 id=\"baslik\">{baslik}</h1>", tarayici.StandardOutput.ReadToEnd());
