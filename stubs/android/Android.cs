@@ -43,7 +43,7 @@ namespace Android.App
         public virtual void OnBackPressed() => FinishAffinity();   // Android'deki gibi aktiviteyi bitirir
         public virtual bool DispatchTouchEvent(MotionEvent e) => Icerik != null;
         public void SetContentView(View v) => Icerik = v;
-        public void RunOnUiThread(Action is_) => is_();
+        public void RunOnUiThread(Action islem) => islem();
         public void FinishAffinity() => Bitti = true;
     }
 
